@@ -1,4 +1,4 @@
-using Common.Public.Extensions;
+using Commom.Helper;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;

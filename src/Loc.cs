@@ -1,0 +1,9 @@
+namespace Common.Public
+{
+    /// <summary>
+    /// 翻译
+    /// </summary>
+    public class Loc
+    {
+    }
+}
