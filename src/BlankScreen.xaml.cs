@@ -159,8 +159,8 @@ namespace Common.Controls
                 Visibility = Visibility.Visible,
                 Background = Brushes.White,
             };
-            Grid.SetColumn(textBlock, 10);
-            Grid.SetRow(textBlock, 10);
+            Grid.SetColumn(light, 10);
+            Grid.SetRow(light, 10);
             lights.Children.Add(light);
             count = lights.Children.Count;
             timer.Stop();
