@@ -1,3 +1,5 @@
+// A plain stand-in, kept inside the library, for the gain-step data of the larger program's data
+// layer that NovaGain belongs to; it holds only what NovaGain reads.
 using System.Collections.Generic;
 
 namespace Nova.DMLayer.Object.ChipCommonData
