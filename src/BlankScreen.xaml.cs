@@ -55,6 +55,16 @@ namespace Common.Controls
         #endregion
 
         /// <summary>
+        /// The timer is released with the window, so it stops firing and no longer holds the
+        /// closed window.
+        /// </summary>
+        protected override void OnClosed(EventArgs e)
+        {
+            timer.Dispose();
+            base.OnClosed(e);
+        }
+
+        /// <summary>
         /// 白画面关联DIV定义设置信息
         /// </summary>
         /// <param name="backWidth">屏幕框宽度</param>
@@ -132,8 +142,11 @@ namespace Common.Controls
         {
             lights.Width = width;
             lights.Height = height;
-            // Definitions are appended and never cleared, so each call adds to those already
-            // present. There is one row per unit of height: a height of 100 gives 100 rows.
+            // Definitions from an earlier call are cleared first, so the grid always matches the
+            // width used to wrap cells. There is one row per unit of height: a height of 100 gives
+            // 100 rows.
+            lights.RowDefinitions.Clear();
+            lights.ColumnDefinitions.Clear();
             for (int i = 0; i < height; i++)
             {
                 RowDefinition row = new RowDefinition();
@@ -243,7 +256,9 @@ namespace Common.Controls
                 {
                     Background = Brushes.White,
                 };
-                // Only the last cell added becomes the blinking one.
+                // Only the last cell added becomes the blinking one. The outgoing cell is forced
+                // visible first, as in GetLightPoint, so it is not left hidden mid-blink.
+                textBlock.Visibility = Visibility.Visible;
                 textBlock = block;
                 lights.Children.Add(block);
             }
