@@ -242,7 +242,7 @@ namespace Common.Controls
             // Kept in step with the Pages callback so the layout flag also matches when Pages did
             // not change.
             IsSimple = Pages < 6;
-            if (SplitPagesVisibilty == Visibility)
+            if (SplitPagesVisibilty == Visibility.Visible)
             {
                 // Only the current page's slice is handed to the grid. On page 3 with 15 rows per
                 // page it skips 30 rows and takes the next 15.
