@@ -43,7 +43,7 @@ namespace Common.Controls
             set
             {
                 this._category = value;
-              
+                if (catelogyText != null) catelogyText.Text = value;
             }
         }
         /// <summary>
