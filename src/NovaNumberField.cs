@@ -220,13 +220,12 @@ namespace Common.Controls
             // alone.
             if (!this.IsFocused)
                 return;
-            // Upward steps are allowed while the text is below the literal 999999, and downward
-            // steps while it is above MinValue. For example, with MinValue 0, step 1 and text 0.5,
-            // the result is -0.5; in Normal mode the displayed text is then clamped to 0. The
-            // event is marked handled only when no step is taken.
-            if (e.Delta > 0 && temp < 999999)
+            // A step is taken only if it stays within MinValue and MaxValue, as with the buttons
+            // and arrow keys: with MinValue 0, step 1 and text 0.5, scrolling down does nothing.
+            // The event is marked handled only when no step is taken.
+            if (e.Delta > 0 && temp <= MaxValue - ValueModifyRange)
                 this.Value = temp + ValueModifyRange;
-            else if (e.Delta < 0 && temp > MinValue)
+            else if (e.Delta < 0 && temp >= MinValue + ValueModifyRange)
                 this.Value = temp - ValueModifyRange;
             else
                 e.Handled = true;
@@ -613,11 +612,11 @@ namespace Common.Controls
         {
             if (e.Key != Key.Enter)
             {
-                // Once the text reaches NumberLength characters, every key except Back is
-                // swallowed unless a selection exists, so typing over a selection still works.
-                // This branch skips every filter below it, but the Up/Down stepping after the
-                // chain still runs.
-                if (e.Key != Key.Back && Text.Length >= NumberLength)
+                // Once the text reaches NumberLength characters, every key that types a digit,
+                // period or minus is swallowed unless a selection exists, so typing over a
+                // selection still works. This branch skips every filter below it, but the Up/Down
+                // stepping after the chain still runs.
+                if (allowedChars.Contains(ConvertKeyToChar(e.Key)) && Text.Length >= NumberLength)
                 {
                     if (SelectionLength == 0)
                     {
@@ -643,10 +642,10 @@ namespace Common.Controls
                     {
                         if (SelectionLength > 0)
                         {
-                            // With a selection, a period is refused only if more than one period
-                            // would remain after the selection is replaced. For example, in "1.5"
-                            // with ".5" selected, 1 - 1 = 0, so it is accepted.
-                            if (Text.Count(x => x == '.') - SelectedText.Count(x => x == '.') > 1)
+                            // With a selection, a period is refused if a period would remain after
+                            // the selection is replaced. For example, in "1.5" with ".5" selected,
+                            // 1 - 1 = 0, so it is accepted; with "1" selected it is refused.
+                            if (Text.Count(x => x == '.') - SelectedText.Count(x => x == '.') > 0)
                             {
                                 e.Handled = true;
                             }
@@ -673,7 +672,7 @@ namespace Common.Controls
                 }
                 else if (Text.Contains('.'))
                 {
-                    if (e.Key != Key.Left && e.Key != Key.Right)
+                    if (allowedChars.Contains(ConvertKeyToChar(e.Key)))
                     {
                         var temp = Text.Split('.');
                         var indexSplit = Text.IndexOf('.');
@@ -907,19 +906,21 @@ namespace Common.Controls
                 numberValue = Math.Abs(numberValue);
             }
 
-            // In Normal mode only the displayed Text is clamped; the stored Value keeps the number
-            // that was set. For example, with Min 0 and Max 100, setting Value to 150 shows "100"
-            // while Value stays 150.
+            // In Normal mode an out-of-range Value is clamped, and the clamped number is stored
+            // as well as shown. For example, with Min 0 and Max 100, setting Value to 150 shows
+            // "100" and Value becomes 100.
             if (thisText.VerifyMode == VerifyModeEnum.Normal)
             {
 
                 if (numberValue < thisText.MinValue)
                 {
                     numberValue = thisText.MinValue;
+                    thisText.SetCurrentValue(ValueProperty, numberValue);
                 }
                 else if (numberValue > thisText.MaxValue)
                 {
                     numberValue = thisText.MaxValue;
+                    thisText.SetCurrentValue(ValueProperty, numberValue);
                 }
                 thisText.useDpFlag = true;
             }
@@ -1119,7 +1120,7 @@ namespace Common.Controls
             Key.NumPad0, Key.NumPad1, Key.NumPad2, Key.NumPad3, Key.NumPad4, Key.Subtract, Key.OemMinus, Key.OemPeriod,
             Key.NumPad5, Key.NumPad6, Key.NumPad7, Key.NumPad8, Key.NumPad9, Key.Left, Key.Right,
             Key.Up, Key.Down, Key.Decimal, Key.Back, Key.D0, Key.D1, Key.D2, Key.D3, Key.D4,
-            Key.D5, Key.D6, Key.D7, Key.D8, Key.D9,Key.Enter
+            Key.D5, Key.D6, Key.D7, Key.D8, Key.D9,Key.Enter, Key.Tab, Key.Delete, Key.Home, Key.End
         };
     }
 }

@@ -99,9 +99,10 @@ namespace Common.Controls
             MaxValue = 999999;
             PointLength = 8;
             NumberLength = ConstValue.MaxLengthControls;
-            // Text is still empty here, so Value starts at 0.
-            Value = string.IsNullOrWhiteSpace(Text) ? 0 : MinValue;
+            // Text is still empty here, so Value starts at 0. Text is set first: setting Value
+            // fills it through MetaDataValueChanged, and both must read the same empty text.
             Text = string.IsNullOrWhiteSpace(Text) ? "" : MinValue.ToString("f" + this.PointLength);
+            Value = string.IsNullOrWhiteSpace(Text) ? 0 : MinValue;
 
             // Removing before adding keeps each handler attached only once.
             this.LostFocus -= NovaNumberNullableField_LostFocus;
@@ -145,15 +146,14 @@ namespace Common.Controls
                 Value = e.Delta > 0 ? ValueModifyRange : Value;
 
             }
-            else
+            else if (decimal.TryParse(text, out decimal value))
             {
-                var value = Convert.ToDecimal(text);
-                // Only the current number is tested against the bound, so one step can go past it:
-                // MaxValue 10, step 1 and 9.5 give 10.5. An empty field steps up to
-                // ValueModifyRange and keeps its Value when scrolled down.
-                if (e.Delta > 0 && value < MaxValue)
+                // Text that does not parse, such as "-", is not stepped. A step is taken only if it
+                // stays within the bounds: MaxValue 10, step 1 and 9.5 stay 9.5. An empty field
+                // steps up to ValueModifyRange and keeps its Value when scrolled down.
+                if (e.Delta > 0 && value <= MaxValue - ValueModifyRange)
                     Value = value + ValueModifyRange;
-                else if (e.Delta < 0 && value > MinValue)
+                else if (e.Delta < 0 && value >= MinValue + ValueModifyRange)
                     Value = value - ValueModifyRange;
             }
         }
@@ -460,11 +460,11 @@ namespace Common.Controls
 
             if (e.Key != Key.Return)
             {
-                // A key is filtered here only while the text is shorter than NumberLength, or for
-                // Backspace. At full length with no selection, every key but Return is swallowed.
-                // With a selection the key passes, and TextBox_PreviewTextInput does the
-                // filtering.
-                if (e.Key == Key.Back || Text.Length < NumberLength)
+                // A key is filtered here while the text is shorter than NumberLength, or when it
+                // types no digit, period or minus. At full length with no selection, such a
+                // character key is swallowed. With a selection it passes, and
+                // TextBox_PreviewTextInput does the filtering.
+                if (!allowedChars.Contains(ConvertKeyToChar(e.Key)) || Text.Length < NumberLength)
                 {
 
                     if (!allowKeys.Contains(e.Key))
@@ -489,10 +489,10 @@ namespace Common.Controls
                                 if (Text.Count(x => x == '.') > 0)
                                 {
                                     // A selection is about to be replaced, so points inside it are
-                                    // not counted.
+                                    // not counted; any point left outside it refuses another.
                                     if (SelectionLength > 0)
                                     {
-                                        if (Text.Count(x => x == '.') - SelectedText.Count(x => x == '.') > 1)
+                                        if (Text.Count(x => x == '.') - SelectedText.Count(x => x == '.') > 0)
                                         {
                                             e.Handled = true;
                                         }
@@ -526,7 +526,7 @@ namespace Common.Controls
                     {
                         if (Text.Contains('.'))
                         {
-                            if (e.Key != Key.Left && e.Key != Key.Right)
+                            if (allowedChars.Contains(ConvertKeyToChar(e.Key)))
                             {
                                 var tmpArr = Text.Split(new char[] { '.' });
                                 var index = Text.IndexOf('.');
@@ -596,7 +596,8 @@ namespace Common.Controls
         static readonly Key[] allowKeys = new Key[]
         {
           Key.NumPad0,  Key.NumPad1, Key.NumPad2, Key.NumPad3, Key.NumPad4,  Key.Subtract, Key.OemMinus, Key.OemPeriod, Key.NumPad5, Key.NumPad6,
-          Key.NumPad7, Key.NumPad8, Key.NumPad9, Key.Left, Key.Right, Key.Up, Key.Down, Key.Decimal, Key.Back, Key.D0, Key.D1, Key.D2, Key.D3, Key.D4, Key.D5, Key.D6, Key.D7, Key.D8, Key.D9,Key.Return
+          Key.NumPad7, Key.NumPad8, Key.NumPad9, Key.Left, Key.Right, Key.Up, Key.Down, Key.Decimal, Key.Back, Key.D0, Key.D1, Key.D2, Key.D3, Key.D4, Key.D5, Key.D6, Key.D7, Key.D8, Key.D9,Key.Return,
+          Key.Tab, Key.Delete, Key.Home, Key.End
 
         };
 
