@@ -21,15 +21,23 @@ namespace Common.Controls
                 if (n == null) return;
                 int value = (int)e.NewValue;
                 // IsSimple is true for 0 to 5 pages, matching the Pages > 5 test that picks a
-                // layout.
+                // layout. The default style swaps the template when it changes.
                 n.IsSimple = value < 6 ? true : false;
+                // A current page past the new last page moves onto it, and the CurrentPage
+                // callback refreshes the buttons; otherwise they are refreshed here.
+                if (n.CurrentPage > value) n.CurrentPage = value;
+                else if (n._btnCenterOne != null)
+                {
+                    n.ApplyTemplate();
+                    if (value > 5) n.UpdateControl(); else n.UpdateControlSimple();
+                }
             }));
 
         public static readonly DependencyProperty CountOfPageProperty =
             DependencyProperty.Register("CountOfPage", typeof(int), typeof(NovaPagination), new PropertyMetadata(0));
 
         public static readonly DependencyProperty IsSimpleProperty =
-            DependencyProperty.Register("IsSimple", typeof(bool), typeof(NovaPagination), new PropertyMetadata(false));
+            DependencyProperty.Register("IsSimple", typeof(bool), typeof(NovaPagination), new PropertyMetadata(true));
 
         public static readonly DependencyProperty CurrentPageProperty =
             DependencyProperty.Register("CurrentPage", typeof(int), typeof(NovaPagination), new PropertyMetadata(1, (d, e) =>
@@ -40,8 +48,9 @@ namespace Common.Controls
                 // Ignores changes that arrive before the template parts are found, including the
                 // constructor setting CurrentPage to 1.
                 if (n._btnCenterOne == null) return;
-                // Picks its layout from Pages each time, but the buttons are wired only for the
-                // layout picked in OnApplyTemplate.
+                // Applies a template that IsSimple has swapped since, so that the parts looked up
+                // and wired are those of the layout that Pages picks here.
+                n.ApplyTemplate();
                 if (n.Pages > 5)
                 {
                     n.UpdateControl();
@@ -127,7 +136,8 @@ namespace Common.Controls
         {
             base.OnApplyTemplate();
             // The layout is chosen from Pages at template time; to get the other layout the
-            // template has to be applied again.
+            // template has to be applied again, as it is when the default style swaps it on
+            // IsSimple.
             if (Pages > 5)
             {
                 InitControls();

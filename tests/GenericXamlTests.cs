@@ -82,5 +82,29 @@ namespace Common.Controls.Tests
                 Assert.Equal(pageSizes.Select((_, i) => 15 + 5 * i), pageSizes);
             }
         }
+
+        /// <summary>
+        /// NovaPagination looks up the parts of one layout when its template is applied; the style
+        /// swaps in the five-button template on IsSimple, so that the other layout is looked up and
+        /// wired again on fresh buttons.
+        /// </summary>
+        [Fact]
+        public void PaginationSwapsToTheSimpleTemplateOnIsSimple()
+        {
+            var doc = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Generic.xaml"));
+            var style = doc.Root.Elements(Wpf + "Style")
+                .Single(s => (string)s.Attribute("TargetType") == "{x:Type local:NovaPagination}");
+            var simple = style.Elements(Wpf + "Style.Triggers").Elements(Wpf + "Trigger")
+                .Where(t => (string)t.Attribute("Property") == "IsSimple" && (string)t.Attribute("Value") == "True")
+                .Elements(Wpf + "Setter").Where(t => (string)t.Attribute("Property") == "Template")
+                .Descendants(Wpf + "ControlTemplate").Single();
+
+            var parts = simple.Descendants().Where(e => e.Attribute(X + "Name") != null)
+                .ToDictionary(e => (string)e.Attribute(X + "Name"), e => e.Name.LocalName);
+            var expected = FullPager.Except(new[] { "btnOne", "btnDotPrev", "btnDotNext", "btnLast" })
+                .ToDictionary(n => n, n => "Button");
+            expected["cmbCountOfPage"] = "ComboBox";
+            Assert.Equal(expected.OrderBy(p => p.Key), parts.OrderBy(p => p.Key));
+        }
     }
 }
