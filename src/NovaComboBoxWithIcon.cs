@@ -54,7 +54,8 @@ namespace Common.Controls
         static NovaComboBoxWithIcon()
         {
             IsSearchEnableProperty = DependencyProperty.Register(
-                "IsSearchEnableProperty", typeof(bool), typeof(NovaComboBoxWithIcon));
+                "IsSearchEnable", typeof(bool), typeof(NovaComboBoxWithIcon),
+                new PropertyMetadata(false, (d, e) => ((NovaComboBoxWithIcon)d).OnIsSearchEnableChanged((bool)e.NewValue)));
 
             TitleProperty = DependencyProperty.Register(
                 "Title", typeof(string), typeof(NovaComboBoxWithIcon));
@@ -115,137 +116,153 @@ namespace Common.Controls
         private ObservableCollection<object> DataSource=new ObservableCollection<object>();
 
         /// <summary>
+        /// True while the search refills the bound list, so that only other changes to the items
+        /// clear the copy.
+        /// </summary>
+        private bool isFiltering;
+
+        /// <summary>
+        /// The key handler that runs the search while it is enabled.
+        /// </summary>
+        private KeyEventHandler searchKeyUp;
+
+        /// <summary>
+        /// The view model replaced or changed the items, so the next search copies them again.
+        /// </summary>
+        protected override void OnItemsChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        {
+            base.OnItemsChanged(e);
+            if (!isFiltering) DataSource.Clear();
+        }
+
+        /// <summary>
         /// 是否搜索
         /// </summary>
         public bool IsSearchEnable
         {
             get { return (bool)GetValue(IsSearchEnableProperty); }
-            set 
+            set { SetValue(IsSearchEnableProperty, value); }
+        }
+
+        /// <summary>
+        /// Runs on each change of IsSearchEnable, however it is set: true adds the search handler,
+        /// and false removes it and ends editing.
+        /// </summary>
+        private void OnIsSearchEnableChanged(bool value)
+        {
+            if (value == true)
             {
-                if (value == true)
+                IsTextSearchEnabled = true;
+
+                // Editable so the user can type the text that drives the filter.
+                IsEditable = true;
+
+                // Runs after each key release. Escape and the arrow keys are skipped so that
+                // closing the drop-down or moving through the results leaves the list as it is.
+                searchKeyUp = (s, e) =>
                 {
-                    IsTextSearchEnabled = true;
+                    //esc
+                    if (e.Key == Key.Escape || e.Key == Key.Up || e.Key == Key.Down || e.Key == Key.Left || e.Key == Key.Right)
+                        return;
 
-                    // Editable so the user can type the text that drives the filter.
-                    IsEditable = true;
+                    var nova = s as NovaComboBoxWithIcon;
 
-                    // Runs after each key release. Escape is skipped so that closing the drop-down
-                    // leaves the list as it is.
-                    KeyUp += (s, e) =>
+                        
+                    // The copy must exist before the bound list is cleared below. It is filled
+                    // only while empty.
+                    if (ItemsSource!=null && DataSource.Count == 0)
                     {
-                        //esc
-                        if (e.Key == Key.Escape)
-                            return;
-
-                        var nova = s as NovaComboBoxWithIcon;
-
-                        
-                        // The copy must exist before the bound list is cleared below. It is filled
-                        // only while empty.
-                        if (ItemsSource!=null && DataSource.Count == 0)
+                        foreach (var item in ItemsSource)
                         {
-                            foreach (var item in ItemsSource)
+                            DataSource.Add(item);
+                        }
+                    }
+
+                    if (DataSource.Count == 0)
+                        return;
+
+                    var searchSource = new ObservableCollection<object>();
+
+                    var memberName = DisplayMemberPath;
+
+                    // Every item is read through the first item's type.
+                    var property = DataSource[0].GetType().GetProperty(memberName);
+
+                    if (string.IsNullOrEmpty(memberName))
+                    {
+                        //如果DisplayMemberPath不设置，则取控件展示值
+
+                        foreach (var item in DataSource)
+                        {
+                            // Case-sensitive substring match, e.g. "ab" matches "Cab" but not
+                            // "AB".
+                            if (item.ToString().Contains(Text))
                             {
-                                DataSource.Add(item);
+                                // The matching items themselves go back, so the view model
+                                // keeps its objects and the selection its identity.
+                                searchSource.Add(item);
                             }
                         }
 
-                        if (DataSource.Count == 0)
-                            return;
+                    }
+                    else
+                    {
+                        //如果DisplayMemberPath设置，则根据成员取控件展示值
 
-                        var searchSource = new ObservableCollection<object>();
-
-                        var memberName = DisplayMemberPath;
-
-                        // Every item is read through the first item's type and properties.
-                        var properties = DataSource[0].GetType().GetProperties();
-
-                        var property = DataSource[0].GetType().GetProperty(memberName);
-
-                        if (string.IsNullOrEmpty(memberName))
+                        foreach (var item in DataSource)
                         {
-                            //如果DisplayMemberPath不设置，则取控件展示值
+                            // memberName must be a single property name on the item type. An
+                            // item whose member value is null does not match.
+                            var obj1 = property.GetValue(item);
 
-                            foreach (var item in DataSource)
+                            if (obj1 != null && obj1.ToString().Contains(Text))
                             {
-                                // Case-sensitive substring match, e.g. "ab" matches "Cab" but not
-                                // "AB".
-                                if (item.ToString().Contains(Text))
-                                {
-                                    // Matches are copied into new instances. The item type needs a
-                                    // public parameterless constructor, and each public property
-                                    // needs a setter.
-                                    var obj = Activator.CreateInstance(item.GetType());
-
-                                    foreach (var pro in properties)
-                                    {
-                                        pro.SetValue(obj, pro.GetValue(item));
-                                    }
-
-                                    searchSource.Add(obj);
-                                }
-                            }
-
-                        }
-                        else
-                        {
-                            //如果DisplayMemberPath设置，则根据成员取控件展示值
-
-                            foreach (var item in DataSource)
-                            {
-                                // memberName must be a single property name on the item type. A
-                                // null member value throws here.
-                                var obj1 = property.GetValue(item);
-
-                                if (obj1.ToString().Contains(Text))
-                                {
-                                    var obj = Activator.CreateInstance(item.GetType());
-
-                                    foreach (var pro in properties)
-                                    {
-                                        pro.SetValue(obj, pro.GetValue(item));
-                                    }
-
-                                    searchSource.Add(obj);
-                                }
+                                searchSource.Add(item);
                             }
                         }
+                    }
 
                         
 
-                        // ItemsSource must be bound, and its resolved source property must return
-                        // an IList. That list is cleared and refilled in place.
-                        var bindingExpression1 = nova.GetBindingExpression(ItemsControl.ItemsSourceProperty);
+                    // The list is the bound source property's value, or ItemsSource itself
+                    // when the items were set in code. It must be an IList, and it is cleared
+                    // and refilled in place.
+                    var bindingExpression1 = nova.GetBindingExpression(ItemsControl.ItemsSourceProperty);
 
 
 
-                        var propertyInfo = bindingExpression1.ResolvedSource.GetType().GetProperty(bindingExpression1.ResolvedSourcePropertyName);
+                    var propertyInfo = bindingExpression1?.ResolvedSource.GetType().GetProperty(bindingExpression1.ResolvedSourcePropertyName);
 
-                        var list = (IList)propertyInfo.GetValue(bindingExpression1.ResolvedSource);
+                    var list = (IList)(propertyInfo == null ? ItemsSource : propertyInfo.GetValue(bindingExpression1.ResolvedSource));
 
-                        list.Clear();
+                    isFiltering = true;
+                    list.Clear();
 
-                        // Empty text matches every item, so all items come back as copies.
-                        foreach (var item in searchSource.Count>0 || !string.IsNullOrEmpty(Text)? searchSource : DataSource)
-                        {
-                            list.Add(item);
-                        }
+                    // Empty text matches every item, so all items come back.
+                    foreach (var item in searchSource.Count>0 || !string.IsNullOrEmpty(Text)? searchSource : DataSource)
+                    {
+                        list.Add(item);
+                    }
+                    isFiltering = false;
 
 
 
-                        // Enter with exactly one match selects it.
-                        if (e.Key == Key.Return && list.Count == 1)
-                        {
-                            SetValue(SelectedItemProperty, list[0]);
-                        }
+                    // Enter with exactly one match selects it.
+                    if (e.Key == Key.Return && list.Count == 1)
+                    {
+                        SetValue(SelectedItemProperty, list[0]);
+                    }
 
-                        // Keeps the list open so results show while typing.
-                        IsDropDownOpen = true;
-                    };
-                  
+                    // Keeps the list open so results show while typing.
+                    IsDropDownOpen = true;
+                };
+                KeyUp += searchKeyUp;
 
-                }
-                SetValue(IsSearchEnableProperty, value); 
+            }
+            else
+            {
+                KeyUp -= searchKeyUp;
+                IsEditable = false;
             }
         }
 
