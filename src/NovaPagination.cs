@@ -26,11 +26,7 @@ namespace Common.Controls
                 // A current page past the new last page moves onto it, and the CurrentPage
                 // callback refreshes the buttons; otherwise they are refreshed here.
                 if (n.CurrentPage > value) n.CurrentPage = value;
-                else if (n._btnCenterOne != null)
-                {
-                    n.ApplyTemplate();
-                    if (value > 5) n.UpdateControl(); else n.UpdateControlSimple();
-                }
+                else n.UpdateControlAll();
             }));
 
         public static readonly DependencyProperty CountOfPageProperty =
@@ -44,21 +40,7 @@ namespace Common.Controls
             {
                 var n = d as NovaPagination;
                 if (n == null) return;
-
-                // Ignores changes that arrive before the template parts are found, including the
-                // constructor setting CurrentPage to 1.
-                if (n._btnCenterOne == null) return;
-                // Applies a template that IsSimple has swapped since, so that the parts looked up
-                // and wired are those of the layout that Pages picks here.
-                n.ApplyTemplate();
-                if (n.Pages > 5)
-                {
-                    n.UpdateControl();
-                }
-                else
-                {
-                    n.UpdateControlSimple();
-                }
+                n.UpdateControlAll();
             }));
 
 
@@ -145,6 +127,27 @@ namespace Common.Controls
             else
             {
                 InitControlsSimple();
+            }
+        }
+
+        /// <summary>
+        /// Refreshes the buttons of the layout that Pages picks.
+        /// </summary>
+        private void UpdateControlAll()
+        {
+            // Ignores changes that arrive before the template parts are found, including the
+            // constructor setting CurrentPage to 1.
+            if (_btnCenterOne == null) return;
+            // Applies a template that IsSimple has swapped since, so that the parts looked up
+            // and wired are those of the layout that Pages picks here.
+            ApplyTemplate();
+            if (Pages > 5)
+            {
+                UpdateControl();
+            }
+            else
+            {
+                UpdateControlSimple();
             }
         }
 
