@@ -848,7 +848,7 @@ namespace Common.Controls
         /// </summary>
         /// <param name="sender">The sender.</param>
         /// <param name="e">The <see cref="RoutedEventArgs" /> instance containing the event data.</param>
-        private void Child_Click(object sender, RoutedEventArgs e)
+        private void AddButton_Click(object sender, RoutedEventArgs e)
         {
             // The button steps from Value, not from the text, so typed text that is not yet
             // committed is ignored. UpButtonClick is raised even when no step was taken.
@@ -861,7 +861,7 @@ namespace Common.Controls
         /// </summary>
         /// <param name="sender">The sender.</param>
         /// <param name="e">The <see cref="RoutedEventArgs" /> instance containing the event data.</param>
-        private void Child_Click1(object sender, RoutedEventArgs e)
+        private void ReduceButton_Click(object sender, RoutedEventArgs e)
         {
             // Steps from Value, and DownButtonClick is raised even when the value did not change.
             SetNumReduce(Value);
@@ -941,11 +941,11 @@ namespace Common.Controls
             {
                 if (item.Name == "addButton")
                 {
-                    item.Click += Child_Click;
+                    item.Click += AddButton_Click;
                 }
                 else if (item.Name == "reduceButton")
                 {
-                    item.Click += Child_Click1;
+                    item.Click += ReduceButton_Click;
                 }
             }
         }

@@ -665,14 +665,14 @@ namespace Common.Controls
         /// <summary>
         /// 添加按钮绑定
         /// </summary>
-        private void Child_Click(object sender, RoutedEventArgs e)
+        private void AddButton_Click(object sender, RoutedEventArgs e)
         {
             // Steps from Value, so text that has been typed but not yet committed by Enter or
             // LostFocus is not used.
             SetNumAdd(Value);
         }
 
-        private void Child_Click1(object sender, RoutedEventArgs e)
+        private void ReduceButton_Click(object sender, RoutedEventArgs e)
         {
             SetNumReduce(Value);
         }
@@ -738,11 +738,11 @@ namespace Common.Controls
                 // no step buttons.
                 if (child.Name == "addButton")
                 {
-                    child.Click += Child_Click;
+                    child.Click += AddButton_Click;
                 }
                 else if (child.Name == "reduceButton")
                 {
-                    child.Click += Child_Click1;
+                    child.Click += ReduceButton_Click;
                 }
             }
 
