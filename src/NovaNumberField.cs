@@ -957,18 +957,16 @@ namespace Common.Controls
         /// <returns>Char.</returns>
         private static char ConvertKeyToChar(Key key)
         {
-            var intKey = (int)key;
-
-            // In the WPF Key enum, D0 to D9 are 34 to 43 and NumPad0 to NumPad9 are 74 to 83, so
-            // subtracting the base gives the digit's index in allowedChars. For example, Key.D7 is
-            // 41, and 41 - 34 = 7 gives '7'.
-            if (intKey >= 34 && intKey <= 43) // number characters
+            // D0 to D9 and NumPad0 to NumPad9 run in order in the Key enum, so subtracting the
+            // first of each gives the digit's index in allowedChars. For example, Key.D7 - Key.D0
+            // = 7 gives '7'.
+            if (key >= Key.D0 && key <= Key.D9) // number characters
             {
-                return allowedChars[intKey - 34];
+                return allowedChars[key - Key.D0];
             }
-            if (intKey >= 74 && intKey <= 83) // number character pad
+            if (key >= Key.NumPad0 && key <= Key.NumPad9) // number character pad
             {
-                return allowedChars[intKey - 74];
+                return allowedChars[key - Key.NumPad0];
             }
             if (key == Key.OemPeriod || key == Key.Decimal)
             {

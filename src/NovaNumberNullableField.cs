@@ -749,17 +749,15 @@ namespace Common.Controls
         }
         private static char ConvertKeyToChar(Key key)
         {
-            int keyId = (int)key;
-
-            // In the WPF Key enum, D0 to D9 are 34 to 43 and NumPad0 to NumPad9 are 74 to 83, so
-            // the offset gives the digit's index in allowedChars. '*' marks any other key.
-            if (keyId >= 34 && keyId <= 43)
+            // D0 to D9 and NumPad0 to NumPad9 run in order in the Key enum, so the offset from
+            // the first of each gives the digit's index in allowedChars. '*' marks any other key.
+            if (key >= Key.D0 && key <= Key.D9)
             {
-                return allowedChars[keyId - 34];
+                return allowedChars[key - Key.D0];
             }
-            else if (keyId >= 74 && keyId <= 83)
+            else if (key >= Key.NumPad0 && key <= Key.NumPad9)
             {
-                return allowedChars[keyId - 74];
+                return allowedChars[key - Key.NumPad0];
             }
             else if (key == Key.OemPeriod || key == Key.Decimal)
             {
