@@ -241,7 +241,7 @@ namespace Common.Controls
         /// </summary>
         public void SinglePoint()
         {
-            timer.Elapsed += new ElapsedEventHandler(this.Timer_Tick);
+            timer.Elapsed += this.Timer_Tick;
         }
 
         /// <summary>

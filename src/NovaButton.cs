@@ -119,7 +119,7 @@ namespace Common.Controls
         /// default background fades from light grey at the top to darker grey at the bottom.
         /// </summary>
         private LinearGradientBrush DefaultLineColor = new LinearGradientBrush(DefaultColor, new Point(0.5, 0), new Point(0.5, 1));
-        private System.Windows.Media.SolidColorBrush PressColor = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.AliceBlue);
+        private SolidColorBrush PressColor = new SolidColorBrush(Colors.AliceBlue);
 
         public NovaButton()
         {

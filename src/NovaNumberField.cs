@@ -993,7 +993,7 @@ namespace Common.Controls
                 {
                     this.LostFocus -= NovaNumberField_LostFocus;
                     this.PreviewKeyDown -= NovaNumberField_PreviewKeyDown;
-                    this.MouseWheel -= new System.Windows.Input.MouseWheelEventHandler(NovaNumberField_MouseWheel);
+                    this.MouseWheel -= NovaNumberField_MouseWheel;
                     this.MouseEnter-= MouseEnterEvent;
                     // Bindings are cleared before DataContext is nulled, so no binding sees the
                     // null context.

@@ -46,32 +46,32 @@ namespace Common.Controls
 
         static NovaNumberNullableField()
         {
-            NovaNumberNullableField.TitleProperty = DependencyProperty.Register("Title", typeof(string), typeof(NovaNumberNullableField));
-            NovaNumberNullableField.TitleWidthProperty = DependencyProperty.Register("TitleWidth", typeof(int), typeof(NovaNumberNullableField));
-            NovaNumberNullableField.TitleTipProperty = DependencyProperty.Register("TitleTip", typeof(string), typeof(NovaNumberNullableField));
-            NovaNumberNullableField.TitleTipVisibilityProperty = DependencyProperty.Register("TitleTipVisibility", typeof(Visibility), typeof(NovaNumberNullableField));
-            NovaNumberNullableField.IsChangeWhenNotInRangeProperty = DependencyProperty.Register("IsChangeWhenNotInRange", typeof(bool), typeof(NovaNumberNullableField), new PropertyMetadata(false));
-            NovaNumberNullableField.TitleHorizontalAlignmentProperty = DependencyProperty.Register("TitleHorizontalAlignment", typeof(HorizontalAlignment), typeof(NovaNumberNullableField), new PropertyMetadata(HorizontalAlignment.Right));
-            NovaNumberNullableField.ToolTipTextProperty = DependencyProperty.Register("ToolTipText", typeof(string), typeof(NovaNumberNullableField));
-            NovaNumberNullableField.txtWidthProperty = DependencyProperty.Register("txtWidth", typeof(int), typeof(NovaNumberNullableField));
-            NovaNumberNullableField.NumTypeProperty = DependencyProperty.Register("NumType", typeof(EnumNumberTypes), typeof(NovaNumberNullableField));
-            NovaNumberNullableField.MaxValueProperty = DependencyProperty.Register("MaxValue", typeof(decimal), typeof(NovaNumberNullableField), new FrameworkPropertyMetadata(new PropertyChangedCallback(MaxValueCheckProperty)));
-            NovaNumberNullableField.MinValueProperty = DependencyProperty.Register("MinValue", typeof(decimal), typeof(NovaNumberNullableField), new FrameworkPropertyMetadata(new PropertyChangedCallback(MinValueCheckProperty)));
-            NovaNumberNullableField.PointLenthProperty = DependencyProperty.Register("PointLenth", typeof(int), typeof(NovaNumberNullableField));
-            NovaNumberNullableField.NumberLengthProperty = DependencyProperty.Register("NumberLength", typeof(int), typeof(NovaNumberNullableField));
-            NovaNumberNullableField.ValueProperty = DependencyProperty.Register("Value", typeof(decimal?), typeof(NovaNumberNullableField), new FrameworkPropertyMetadata(new PropertyChangedCallback(MetaDataValueChanged)));
+            TitleProperty = DependencyProperty.Register("Title", typeof(string), typeof(NovaNumberNullableField));
+            TitleWidthProperty = DependencyProperty.Register("TitleWidth", typeof(int), typeof(NovaNumberNullableField));
+            TitleTipProperty = DependencyProperty.Register("TitleTip", typeof(string), typeof(NovaNumberNullableField));
+            TitleTipVisibilityProperty = DependencyProperty.Register("TitleTipVisibility", typeof(Visibility), typeof(NovaNumberNullableField));
+            IsChangeWhenNotInRangeProperty = DependencyProperty.Register("IsChangeWhenNotInRange", typeof(bool), typeof(NovaNumberNullableField), new PropertyMetadata(false));
+            TitleHorizontalAlignmentProperty = DependencyProperty.Register("TitleHorizontalAlignment", typeof(HorizontalAlignment), typeof(NovaNumberNullableField), new PropertyMetadata(HorizontalAlignment.Right));
+            ToolTipTextProperty = DependencyProperty.Register("ToolTipText", typeof(string), typeof(NovaNumberNullableField));
+            txtWidthProperty = DependencyProperty.Register("txtWidth", typeof(int), typeof(NovaNumberNullableField));
+            NumTypeProperty = DependencyProperty.Register("NumType", typeof(EnumNumberTypes), typeof(NovaNumberNullableField));
+            MaxValueProperty = DependencyProperty.Register("MaxValue", typeof(decimal), typeof(NovaNumberNullableField), new FrameworkPropertyMetadata(MaxValueCheckProperty));
+            MinValueProperty = DependencyProperty.Register("MinValue", typeof(decimal), typeof(NovaNumberNullableField), new FrameworkPropertyMetadata(MinValueCheckProperty));
+            PointLenthProperty = DependencyProperty.Register("PointLenth", typeof(int), typeof(NovaNumberNullableField));
+            NumberLengthProperty = DependencyProperty.Register("NumberLength", typeof(int), typeof(NovaNumberNullableField));
+            ValueProperty = DependencyProperty.Register("Value", typeof(decimal?), typeof(NovaNumberNullableField), new FrameworkPropertyMetadata(MetaDataValueChanged));
             // Step used by the wheel, the arrow keys and the buttons; it defaults to 1.
-            NovaNumberNullableField.ValueModifyRangeProperty = DependencyProperty.Register("ValueModifyRange", typeof(decimal), typeof(NovaNumberNullableField), new PropertyMetadata(decimal.One));
-            NovaNumberNullableField.IsErrorProperty = DependencyProperty.Register("IsError", typeof(bool), typeof(NovaNumberNullableField));
-            NovaNumberNullableField.IsOutRangeProperty = DependencyProperty.Register("IsOutRange", typeof(bool), typeof(NovaNumberNullableField));
-            NovaNumberNullableField.VerifyModeProperty = DependencyProperty.Register("VerifyMode", typeof(VerifyModeEnum), typeof(NovaNumberNullableField));
-            NovaNumberNullableField.NumberFieldDescProperty = DependencyProperty.Register("NumberFieldDesc", typeof(string), typeof(NovaNumberNullableField),
-                                                                                          new FrameworkPropertyMetadata(new PropertyChangedCallback((s, e) =>
+            ValueModifyRangeProperty = DependencyProperty.Register("ValueModifyRange", typeof(decimal), typeof(NovaNumberNullableField), new PropertyMetadata(decimal.One));
+            IsErrorProperty = DependencyProperty.Register("IsError", typeof(bool), typeof(NovaNumberNullableField));
+            IsOutRangeProperty = DependencyProperty.Register("IsOutRange", typeof(bool), typeof(NovaNumberNullableField));
+            VerifyModeProperty = DependencyProperty.Register("VerifyMode", typeof(VerifyModeEnum), typeof(NovaNumberNullableField));
+            NumberFieldDescProperty = DependencyProperty.Register("NumberFieldDesc", typeof(string), typeof(NovaNumberNullableField),
+                                                                                          new FrameworkPropertyMetadata((s, e) =>
             {
-            })));
-            NovaNumberNullableField.UnitProperty = DependencyProperty.Register("Unit", typeof(string), typeof(NovaNumberNullableField));
-            NovaNumberNullableField.NullableProperty = DependencyProperty.Register("Nullable", typeof(bool), typeof(NovaNumberNullableField));
-            NovaNumberNullableField.IsShowAddProperty = DependencyProperty.Register("IsShowAdd", typeof(Visibility), typeof(NovaNumberNullableField));
+            }));
+            UnitProperty = DependencyProperty.Register("Unit", typeof(string), typeof(NovaNumberNullableField));
+            NullableProperty = DependencyProperty.Register("Nullable", typeof(bool), typeof(NovaNumberNullableField));
+            IsShowAddProperty = DependencyProperty.Register("IsShowAdd", typeof(Visibility), typeof(NovaNumberNullableField));
 
             // Picks up the default style for this type; the step buttons come from its template.
             DefaultStyleKeyProperty.OverrideMetadata(typeof(NovaNumberNullableField), new FrameworkPropertyMetadata(typeof(NovaNumberNullableField)));

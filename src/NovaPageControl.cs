@@ -98,10 +98,10 @@ namespace Common.Controls
             this.tb_Back = this.GetVisualChilds<TextBlock>().FirstOrDefault(x => x.Name == "tb_Back");
             // Runs before the null check below, so the template must also contain tb_Back.
             tb_Back.Visibility = Visibility.Collapsed;
-            if (tb_Back != null) tb_Back.PreviewMouseLeftButtonDown += new MouseButtonEventHandler((s, e) =>
+            if (tb_Back != null) tb_Back.PreviewMouseLeftButtonDown += (s, e) =>
               {
                   this.BackButtonClicked?.Invoke(this, e);
-              });           
+              };           
             // Shows any element or category passed through Set before the template existed.
             SetControl();        
         }

@@ -190,7 +190,7 @@ namespace Common.Controls
             if (CurrentPage == 0) CurrentPage = 1;
 
             // Index is CurrentPage - 1, so CurrentPage must stay between 1 and 5 in this layout.
-            this._simpleButtons[CurrentPage - 1].Background = new SolidColorBrush((Color)System.Windows.Media.ColorConverter.ConvertFromString("#FF0088FF"));
+            this._simpleButtons[CurrentPage - 1].Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FF0088FF"));
         }
 
         private void BindClickSimple()
