@@ -149,13 +149,11 @@ namespace Common.Controls
             lights.ColumnDefinitions.Clear();
             for (int i = 0; i < height; i++)
             {
-                RowDefinition row = new RowDefinition();
-                lights.RowDefinitions.Add(row);
+                lights.RowDefinitions.Add(new RowDefinition());
             }
             for (int i1 = 0; i1 < width; i1++)
             {
-                ColumnDefinition column = new ColumnDefinition();
-                lights.ColumnDefinitions.Add(column);
+                lights.ColumnDefinitions.Add(new ColumnDefinition());
             }
             // With no children left, the next AddLightPoint starts again at column 0, row 0.
             lights.Children.Clear();

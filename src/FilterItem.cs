@@ -62,7 +62,7 @@ namespace Common.Controls
 
                 // The value is compared only to the baseline, so toggling back clears the flag.
                 // E.g. initial true, then set false, then set true gives IsChanged false.
-                IsChanged = (value == initialState) ? false : true;
+                IsChanged = value != initialState;
 
                 this.OnPropertyChanged("IsChecked");
             }

@@ -165,8 +165,6 @@ namespace Common.Controls
                     if (e.Key == Key.Escape || e.Key == Key.Up || e.Key == Key.Down || e.Key == Key.Left || e.Key == Key.Right)
                         return;
 
-                    var nova = s as NovaComboBoxWithIcon;
-
                         
                     // The copy must exist before the bound list is cleared below. It is filled
                     // only while empty.
@@ -227,7 +225,7 @@ namespace Common.Controls
                     // The list is the bound source property's value, or ItemsSource itself
                     // when the items were set in code. It must be an IList, and it is cleared
                     // and refilled in place.
-                    var bindingExpression1 = nova.GetBindingExpression(ItemsControl.ItemsSourceProperty);
+                    var bindingExpression1 = GetBindingExpression(ItemsControl.ItemsSourceProperty);
 
 
 

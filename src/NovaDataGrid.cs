@@ -129,9 +129,8 @@ namespace Common.Controls
         //属性变更方法
         private static void SplitPagesVisibiltyPropertyChangedCallback(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
-            if(sender is NovaDataGrid)
+            if(sender is NovaDataGrid dataGrid)
             {
-                NovaDataGrid dataGrid = sender as NovaDataGrid;
                 // Showing or hiding paging changes whether ItemsSource is sliced, so data and
                 // buttons are rebuilt.
                 dataGrid.UpdateControlAll();

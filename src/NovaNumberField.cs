@@ -239,7 +239,7 @@ namespace Common.Controls
             if (thisText != null)
             {
                 decimal temp;
-                if (decimal.TryParse(Text.ToString(), out temp))
+                if (decimal.TryParse(Text, out temp))
                 {
                     // In Normal mode an out-of-range entry is clamped to the nearer bound and the
                     // text is rewritten. Other modes keep the typed value.
@@ -351,7 +351,7 @@ namespace Common.Controls
             if (thisText != null)
             {
                 decimal temp;
-                if (decimal.TryParse(Text.ToString(), out temp))
+                if (decimal.TryParse(Text, out temp))
                 {
                     if (temp < MinValue)
                     {
@@ -840,7 +840,6 @@ namespace Common.Controls
         {
             // MinValue changes do not refresh IsOutRange; it updates on the next text change or
             // MaxValue change.
-            NovaNumberField thisText = d as NovaNumberField;
         }
 
         /// <summary>

@@ -262,7 +262,7 @@ namespace Common.Controls
             }
             isEnter = false;
             // Rewriting Text moves the caret, so it is put back at the end.
-            this.SelectionStart = (this.Text.Length);
+            this.SelectionStart = this.Text.Length;
         }
 
         private void NovaNumberNullableField_PreviewKeyDown(object sender, KeyEventArgs e)
@@ -659,7 +659,6 @@ namespace Common.Controls
         }
         private static void MinValueCheckProperty(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            var temp = d as NovaNumberNullableField;
         }
 
         /// <summary>

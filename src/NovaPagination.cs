@@ -22,7 +22,7 @@ namespace Common.Controls
                 int value = (int)e.NewValue;
                 // IsSimple is true for 0 to 5 pages, matching the Pages > 5 test that picks a
                 // layout. The default style swaps the template when it changes.
-                n.IsSimple = value < 6 ? true : false;
+                n.IsSimple = value < 6;
                 // A current page past the new last page moves onto it, and the CurrentPage
                 // callback refreshes the buttons; otherwise they are refreshed here.
                 if (n.CurrentPage > value) n.CurrentPage = value;
