@@ -151,7 +151,7 @@ namespace Common.Controls
             {
                 lights.RowDefinitions.Add(new RowDefinition());
             }
-            for (int i1 = 0; i1 < width; i1++)
+            for (int i = 0; i < width; i++)
             {
                 lights.ColumnDefinitions.Add(new ColumnDefinition());
             }
@@ -213,9 +213,9 @@ namespace Common.Controls
             int count = lights.Children.Count;
             // Cells fill left to right and wrap by the grid's width. With a width of 20 and 45
             // cells present, the next cell goes to column 5, row 2. The casts truncate.
-            int i = (int)(count % lights.Width);
-            int j = (int)(count / lights.Width);
-            GetLightPoint(i, j);
+            int column = (int)(count % lights.Width);
+            int row = (int)(count / lights.Width);
+            GetLightPoint(column, row);
         }
 
         /// <summary>
@@ -228,9 +228,9 @@ namespace Common.Controls
             for (int i = 0; i < totalNum; i++)
             {
                 int count = lights.Children.Count;
-                int i1 = (int)(count % lights.Width);
-                int j = (int)(count / lights.Width);
-                GetLightPoint(i1, j);
+                int column = (int)(count % lights.Width);
+                int row = (int)(count / lights.Width);
+                GetLightPoint(column, row);
             }
         }
 

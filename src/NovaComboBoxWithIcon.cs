@@ -211,9 +211,9 @@ namespace Common.Controls
                         {
                             // memberName must be a single property name on the item type. An
                             // item whose member value is null does not match.
-                            var obj1 = property.GetValue(item);
+                            var memberValue = property.GetValue(item);
 
-                            if (obj1 != null && obj1.ToString().Contains(Text))
+                            if (memberValue != null && memberValue.ToString().Contains(Text))
                             {
                                 searchSource.Add(item);
                             }
@@ -225,13 +225,13 @@ namespace Common.Controls
                     // The list is the bound source property's value, or ItemsSource itself
                     // when the items were set in code. It must be an IList, and it is cleared
                     // and refilled in place.
-                    var bindingExpression1 = GetBindingExpression(ItemsControl.ItemsSourceProperty);
+                    var bindingExpression = GetBindingExpression(ItemsControl.ItemsSourceProperty);
 
 
 
-                    var propertyInfo = bindingExpression1?.ResolvedSource.GetType().GetProperty(bindingExpression1.ResolvedSourcePropertyName);
+                    var propertyInfo = bindingExpression?.ResolvedSource.GetType().GetProperty(bindingExpression.ResolvedSourcePropertyName);
 
-                    var list = (IList)(propertyInfo == null ? ItemsSource : propertyInfo.GetValue(bindingExpression1.ResolvedSource));
+                    var list = (IList)(propertyInfo == null ? ItemsSource : propertyInfo.GetValue(bindingExpression.ResolvedSource));
 
                     isFiltering = true;
                     list.Clear();

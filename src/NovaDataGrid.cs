@@ -474,22 +474,22 @@ namespace Common.Controls
         /// <summary>
         /// 设置偏移值并切换页数
         /// </summary>
-        public void SetIndex(int page)
+        public void SetIndex(int offset)
         {
             // A move that would leave the range 1..Pages is ignored entirely, not clamped. An
             // offset of 0 does nothing.
-            if (page < 0)
+            if (offset < 0)
             {
-                if (CurrentPage + page > 0)
+                if (CurrentPage + offset > 0)
                 {
-                    CurrentPage += page;
+                    CurrentPage += offset;
                 }
             }
-            else if (page > 0)
+            else if (offset > 0)
             {
-                if (CurrentPage + page <= Pages)
+                if (CurrentPage + offset <= Pages)
                 {
-                    CurrentPage += page;
+                    CurrentPage += offset;
                 }
             }
         }

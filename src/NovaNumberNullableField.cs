@@ -642,20 +642,20 @@ namespace Common.Controls
 
         private static void MaxValueCheckProperty(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            var temp = d as NovaNumberNullableField;
+            var thisText = d as NovaNumberNullableField;
             // Same range test as OnTextChanged. It is rerun because a new MaxValue can move the
             // current text in or out of range.
-            if (!string.IsNullOrEmpty(temp.Text) && decimal.TryParse(temp.Text, out decimal result))
+            if (!string.IsNullOrEmpty(thisText.Text) && decimal.TryParse(thisText.Text, out decimal result))
             {
-                if (result < temp.MinValue || result > temp.MaxValue)
+                if (result < thisText.MinValue || result > thisText.MaxValue)
                 {
-                    temp.IsOutRange = true;
+                    thisText.IsOutRange = true;
                 }
                 else
-                    temp.IsOutRange = false;
+                    thisText.IsOutRange = false;
             }
             else
-                temp.IsOutRange = true;
+                thisText.IsOutRange = true;
         }
         private static void MinValueCheckProperty(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {

@@ -211,23 +211,23 @@ namespace Common.Controls
         /// <summary>
         /// 给外界更新当前所在页使用
         /// </summary>
-        /// <param name="page"></param>
-        public void SetIndex(int page)
+        /// <param name="offset"></param>
+        public void SetIndex(int offset)
         {
             // Moves by a relative offset and ignores any move that would go below page 1 or above
             // Pages; an offset of 0 does nothing.
-            if (page < 0)
+            if (offset < 0)
             {
-                if (this.CurrentPage + page > 0)
+                if (this.CurrentPage + offset > 0)
                 {
-                    this.CurrentPage += page;
+                    this.CurrentPage += offset;
                 }
             }
-            else if (page > 0)
+            else if (offset > 0)
             {
-                if (!(this.CurrentPage + page > Pages))
+                if (!(this.CurrentPage + offset > Pages))
                 {
-                    this.CurrentPage += page;
+                    this.CurrentPage += offset;
                 }
             }
         }
